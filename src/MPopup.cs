@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Popup scene with no behaviour beyond MScene.
+/// </summary>
+public class MPopup : MScene {}
