@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Drives the throttle wheels from a torque curve and a gear box curve, and shifts gears
