@@ -38,49 +38,48 @@ public static class Host {
 				if (words[0] != "press") {
 					target.SendMessage("OnMouseUpAsButton");
 				}
-				Engine.Frame();
+				frame();
 			}
 			break;
 		case "key":
 			Input.pressed.Add((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
-			Engine.Frame();
-			Input.pressed.Clear();
+			frame();
 			break;
 		case "wait":
 			for (int i = (int)Math.Round(number(words[1]) / Time.fixedDeltaTime); i > 0 && !Application.isQuitting; i--) {
-				Engine.Frame();
+				frame();
 			}
 			break;
 		case "enter":
 			GameObject a = find(words), b = find(new[] { "", words[2] });
 			if (a != null && b != null) {
 				Engine.Meet(a, b);
-				Engine.Frame();
+				frame();
 			}
 			break;
 		case "touch":
 			Input.touches = new[] { new Touch { position = new Vector2(number(words[1]), number(words[2])) } };
-			Engine.Frame();
+			frame();
 			break;
 		case "lift":
 			Input.touches = new Touch[0];
-			Engine.Frame();
+			frame();
 			break;
 		case "tilt":
 			Input.acceleration = new Vector3(number(words[1]), number(words[2]), 0);
-			Engine.Frame();
+			frame();
 			break;
 		case "spin":
 			GameObject wheel = find(words);
 			if (wheel != null) {
 				wheel.GetComponent<WheelCollider>().rpm = number(words[2]);
-				Engine.Frame();
+				frame();
 			}
 			break;
 		case "resize":
 			Screen.width = int.Parse(words[1]);
 			Screen.height = int.Parse(words[2]);
-			Engine.Frame();
+			frame();
 			break;
 		case "show":
 			show();
@@ -94,6 +93,20 @@ public static class Host {
 		default:
 			Console.WriteLine("unknown command: " + words[0]);
 			break;
+		}
+	}
+
+	/// <summary>One frame; where it loaded a scene, the frames that start it and what its start shows.</summary>
+	static void frame() {
+		int loads = Engine.loads;
+		Engine.Frame();
+		Input.pressed.Clear();
+		if (loads != Engine.loads) {
+			for (int i = 0; i < 10 && loads != Engine.loads; i++) {
+				loads = Engine.loads;
+				Engine.Frame();
+			}
+			Engine.Frame();
 		}
 	}
 

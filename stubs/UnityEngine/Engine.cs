@@ -19,6 +19,9 @@ namespace UnityEngine
 		static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 		static string pendingScene;
 
+		/// <summary>How many scenes have been loaded.</summary>
+		public static int loads;
+
 		/// <summary>The objects of the running scene and those kept across loads, in the order made.</summary>
 		public static IEnumerable<GameObject> sceneObjects { get { return objects.Where(o => !o.destroyed).ToArray(); } }
 
@@ -66,6 +69,7 @@ namespace UnityEngine
 					destroyNow(o);
 				}
 			}
+			loads++;
 			Application.loadedLevelName = name;
 			Console.WriteLine("scene " + name);
 			scenes[name]();
@@ -113,7 +117,7 @@ namespace UnityEngine
 					destroyNow(d.Item1);
 				}
 			}
-			if (pendingScene != null) {
+			if (pendingScene != null && !Application.isQuitting) {
 				Load(pendingScene);
 			}
 		}
