@@ -29,8 +29,8 @@ public static class Host {
 		case "press":
 		case "release":
 			GameObject target = find(words);
-			if (target != null && !takesTaps(target)) {
-				Console.WriteLine(target.name + " takes no taps");
+			if (target != null && !reachable(target)) {
+				Console.WriteLine(target.name + " cannot be touched");
 			} else if (target != null) {
 				if (words[0] != "release") {
 					target.SendMessage("OnMouseDown");
@@ -125,9 +125,13 @@ public static class Host {
 		return named[n - 1];
 	}
 
+	/// <summary>The engine sends mouse messages only to an active object with an enabled collider.</summary>
+	static bool reachable(GameObject go) {
+		return go.activeInHierarchy && go.collider2D != null && go.collider2D.enabled;
+	}
+
 	static bool takesTaps(GameObject go) {
-		MButton button = go.GetComponent<MButton>();
-		return go.activeInHierarchy && go.collider2D != null && go.collider2D.enabled && (button == null || button.enable);
+		return reachable(go) && go.GetComponent<MButton>().enable;
 	}
 
 	/// <summary>Each active object that shows something, indented under its parent.</summary>

@@ -22,6 +22,7 @@ public abstract class EngineTest : IDisposable {
 		Engine.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "car-racing-tests", Guid.NewGuid().ToString("N"));
 		MApplication.instance = new MApplication();
+		new GameObject("AdmobVNTISInterstitialObject").AddComponent<AdmobVNTIS_Interstitial>();
 		Console.SetOut(output);
 	}
 
