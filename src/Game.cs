@@ -165,8 +165,9 @@ public class Game : MScene {
 	}
 	
 	public static void screenShoote(){
-		Debug.Log(Application.persistentDataPath + "/screen" + UnityEngine.Random.Range(0, 11111) + ".png");
-		Application.CaptureScreenshot(Application.persistentDataPath + "/screen" + UnityEngine.Random.Range(0, 11111) + ".png");
+		string path = Application.persistentDataPath + "/screen" + UnityEngine.Random.Range(0, 11111) + ".png";
+		Debug.Log(path);
+		Application.CaptureScreenshot(path);
 	}
 	
 	public void ShowPause(){
@@ -262,9 +263,8 @@ public class Game : MScene {
 		
 		if(complete){
 			MApplication.instance.profile.setStars(MApplication.instance.currentLevel, stars);
-			// Unlocks the next level; the count is overwritten even when replaying an earlier
-			// level.
-			MApplication.instance.profile.levels = MApplication.instance.currentLevel + 1;
+			// Unlocks the next level; replaying an earlier level locks none again.
+			MApplication.instance.profile.levels = Math.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel + 2);
 		}
 
 
