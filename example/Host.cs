@@ -51,7 +51,7 @@ public static class Host {
 			}
 			break;
 		case "enter":
-			GameObject a = find(words), b = find(new[] { "", words[2] });
+			GameObject a = find(words[1]), b = find(words[2]);
 			if (a != null && b != null) {
 				Engine.Meet(a, b);
 				frame();
@@ -70,7 +70,7 @@ public static class Host {
 			frame();
 			break;
 		case "spin":
-			GameObject wheel = find(words);
+			GameObject wheel = find(words[1]);
 			if (wheel != null) {
 				wheel.GetComponent<WheelCollider>().rpm = number(words[2]);
 				frame();
@@ -114,12 +114,20 @@ public static class Host {
 		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The N-th object of the name in words[1] (N in words[2], 1 first), active ones first.</summary>
+	/// <summary>
+	/// The N-th object of the name after the command (N last, 1 first; a name may hold spaces, as
+	/// "Main Camera"), active ones first.
+	/// </summary>
 	static GameObject find(string[] words) {
-		int n = words.Length > 2 && words[0] != "enter" && words[0] != "spin" ? int.Parse(words[2]) : 1;
-		GameObject[] named = Engine.sceneObjects.Where(o => o.name == words[1]).OrderBy(o => !o.activeInHierarchy).ToArray();
+		int n = 0;
+		bool numbered = words.Length > 2 && int.TryParse(words[words.Length - 1], out n);
+		return find(string.Join(" ", words, 1, words.Length - (numbered ? 2 : 1)), numbered ? n : 1);
+	}
+
+	static GameObject find(string name, int n = 1) {
+		GameObject[] named = Engine.sceneObjects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).ToArray();
 		if (n < 1 || n > named.Length) {
-			Console.WriteLine("no object " + words[1] + (n > 1 ? " " + n : ""));
+			Console.WriteLine("no object " + name + (n > 1 ? " " + n : ""));
 			return null;
 		}
 		return named[n - 1];

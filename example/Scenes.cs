@@ -47,15 +47,19 @@ public static class Scenes {
 		return label;
 	}
 
-	static T sprite<T>(string name, GameObject parent = null) where T : Component, new() {
+	static GameObject sprite(string name, GameObject parent = null) {
 		GameObject go = obj(name, parent);
 		go.AddComponent<SpriteRenderer>();
-		return go.AddComponent<T>();
+		return go;
+	}
+
+	static T sprite<T>(string name, GameObject parent = null) where T : Component, new() {
+		return sprite(name, parent).AddComponent<T>();
 	}
 
 	static MSlider bar(string name) {
 		MSlider bar = obj(name).AddComponent<MSlider>();
-		bar.fill = sprite<Transform>(name + "Fill", bar.gameObject).gameObject;
+		bar.fill = sprite(name + "Fill", bar.gameObject);
 		return bar;
 	}
 
@@ -91,7 +95,7 @@ public static class Scenes {
 		rate.stars = new GameObject[5];
 		for (int i = 0; i < 5; i++) {
 			rate.stars[i] = button("Star" + (i + 1), rate.gameObject, i - 2, 0).gameObject;
-			sprite<Transform>("Lit", rate.stars[i]).GetComponent<SpriteRenderer>().enabled = false;
+			sprite("Lit", rate.stars[i]).GetComponent<SpriteRenderer>().enabled = false;
 		}
 	}
 
@@ -102,7 +106,7 @@ public static class Scenes {
 		MLevelButton tile = button<MLevelButton>("Tile");
 		tile.stars = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
-			tile.stars[i] = sprite<Transform>("Star" + (i + 1), tile.gameObject).gameObject;
+			tile.stars[i] = sprite("Star" + (i + 1), tile.gameObject);
 			tile.stars[i].SetActive(false);
 		}
 		label("Number", tile.gameObject);
@@ -253,7 +257,7 @@ public static class Scenes {
 		controls.GearDownButton = button("GearDownBtn", null, 4, -1);
 		controls.GearBoxLabel = label("GearLabel", null, "1");
 		VelocityMeter meter = obj("Speedometer").AddComponent<VelocityMeter>();
-		meter.meterArrow = sprite<Transform>("Needle", meter.gameObject).gameObject;
+		meter.meterArrow = sprite("Needle", meter.gameObject);
 		meter.maxAngle = 240;
 		meter.ValuePerDegree = 1;
 		meter.wheel = rearLeft;
@@ -291,11 +295,11 @@ public static class Scenes {
 		finish.stars = new GameObject[3];
 		finish.starsFill = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
-			finish.stars[i] = sprite<Transform>("FinishStar" + (i + 1), finish.gameObject).gameObject;
+			finish.stars[i] = sprite("FinishStar" + (i + 1), finish.gameObject);
 			GameObject effect = obj("StarEffect", finish.stars[i]);
 			effect.AddComponent<ParticleSystem>();
 			effect.AddComponent<CFX_MyScript>();
-			finish.starsFill[i] = sprite<Transform>("FinishStarFill" + (i + 1), finish.gameObject).gameObject;
+			finish.starsFill[i] = sprite("FinishStarFill" + (i + 1), finish.gameObject);
 			finish.starsFill[i].SetActive(false);
 		}
 		GameObject dialog = obj("ControlsDialog");
