@@ -310,6 +310,8 @@ public static class Scenes {
 		sound("Ambience");
 		tagged("Terrain", "Terrain", null, 0, -1, 0);
 
+		// The developer's overlays, off as in the shipped scene unless GAME_DEBUG=1.
+		game.debugMode = engine.GUIenabled = System.Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
 		game.player = player;
 		game.arrow = arrow;
 		game.weaponManager = obj("Weapons").AddComponent<WeaponManager>();
