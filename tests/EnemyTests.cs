@@ -1,0 +1,210 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : EngineTest {
+
+	class Processor : MonoBehaviour, AnimationProccedable {
+		public string calls = "";
+		public void doAttack() { calls += "a"; }
+		public void doReady() { calls += "r"; }
+		public void doDie() { calls += "d"; }
+	}
+
+	ExplosionController blast;
+
+	void play(params string[] commands) {
+		Random.seed = 7;
+		MApplication.instance.profile.controls = BaseProfile.Controls.SLIDE;
+		start("Game", commands);
+		blast = find<MineController>("Mine").explosion;
+	}
+
+	static int count(string name) => Engine.sceneObjects.Count(o => o.name == name);
+
+	static EnemyController enemy(int n = 1) => find("Enemy(Clone)", n).GetComponent<EnemyController>();
+
+	static int state(EnemyController e) => e.GetComponent<Animator>().integers["animState"];
+
+	// A weapon wired as its prefab would be, with its blood spark or explosion.
+	T place<T>() where T : Component, new() {
+		GameObject go = new GameObject(typeof(T).Name);
+		go.AddComponent<Collider>();
+		go.AddComponent<Rigidbody>();
+		T weapon = go.AddComponent<T>();
+		typeof(T).GetField("bloodSpark")?.SetValue(weapon, Engine.MakePrefab(new GameObject("Spark").AddComponent<ParticleSystem>()));
+		typeof(T).GetField("explosion")?.SetValue(weapon, blast);
+		return weapon;
+	}
+
+	static bool near(Vector3 a, Vector3 b, float d) => Vector3.Distance(a, b) < d;
+
+	[Fact]
+	public void J17_WavesSpawnOnThePlanesGrowAndStopWhenTheLevelEnds() {
+		play("wait 0.2");
+		Assert.Equal(2, count("Enemy(Clone)"));
+		Vector3 p = enemy().transform.position;
+		Assert.True(Mathf.Abs(Mathf.Abs(p.x) - 40) <= 5 && Mathf.Abs(p.z - 40) <= 5);
+		run("wait 10");
+		Assert.Equal(5, count("Enemy(Clone)"));
+		run("wait 8");
+		find<Game>("Game").Complete(true, 3);
+		run("wait 3");
+		Assert.Equal(5, count("Enemy(Clone)"));
+	}
+
+	[Fact]
+	public void EnemyTypesGrowWithTheLevelUpToTheTemplates() {
+		foreach (int level in new[] { 1, 2, 5 }) {
+			MApplication.instance.currentLevel = level;
+			play();
+			EmenyManager manager = find<EmenyManager>("EnemyManager");
+			EnemyController brute = Engine.MakePrefab((EnemyController)Object.Instantiate(manager.enemies[0]));
+			brute.name = "Brute";
+			manager.enemies = new[] { manager.enemies[0], brute };
+			manager.enemyDensity = 20;
+			run("wait 0.2");
+			Assert.Equal(20, count("Enemy(Clone)") + count("Brute(Clone)"));
+			Assert.Equal(level > 1, count("Brute(Clone)") > 0);
+		}
+	}
+
+	[Fact]
+	public void J18_EnemyWalksAtThePlayerAttacksHitsDiesOnceAndIsRemoved() {
+		play("wait 0.2", "enter Enemy(Clone) Player");
+		EnemyController walker = enemy(2), toucher = enemy();
+		Vector3 stopped = toucher.transform.position;
+		walker.transform.rotation = Quaternion.identity;
+		run("wait 0.5");
+		Assert.Equal(2, state(toucher));
+		Assert.Equal(stopped, toucher.transform.position);
+		Vector3 player = find("Player").transform.position, toPlayer = (player - walker.transform.position).normalized;
+		Assert.True(near(walker.movingObject.velocity.normalized, toPlayer, 0.01f));
+		run("wait 6");
+		Assert.Equal(2, state(walker));
+		Assert.True(near(walker.transform.position, player, 3) && near(walker.transform.forward, toPlayer, 0.01f));
+
+		walker.gameObject.SendMessage("damageTarget");
+		Assert.Equal(0.95f, find<MSlider>("HPBar").value, 3);
+		Assert.Equal("-5", find<tk2dTextMesh>("MinusLabel(Clone)").text);
+
+		for (int i = 0; i < 3; i++) {
+			walker.damage(60);
+		}
+		Assert.Equal("x 100", find<tk2dTextMesh>("Score").text);
+		Assert.Equal(walker.transform.position + Vector3.up, find("PlusLabel(Clone)").transform.position);
+		run("wait 0.02");
+		Assert.Equal(3, state(walker));
+		walker.gameObject.SendMessage("removeObject");
+		run("wait 0.02");
+		Assert.False(walker);
+	}
+
+	[Fact]
+	public void J19_WeaponsHitEnemies() {
+		play("wait 0.2");
+		EnemyController target = enemy();
+		ArrowController arrow = place<ArrowController>();
+		Engine.Meet(arrow.gameObject, target.gameObject);
+		Engine.Meet(arrow.gameObject, target.gameObject);
+		Assert.Equal(60, target.hitPoints);
+		Assert.Equal(2, count("Spark(Clone)"));
+		Assert.Equal(target.mainHips.transform, arrow.transform.parent);
+		Assert.True(arrow.rigidbody.isKinematic);
+
+		BulletLightController light = place<BulletLightController>();
+		Engine.Meet(light.gameObject, target.gameObject);
+		BulletController bullet = place<BulletController>();
+		Engine.Meet(bullet.gameObject, enemy(2).gameObject);
+		PlayerSwordController sword = place<PlayerSwordController>();
+		sword.swordEdge = sword.gameObject;
+		Engine.Meet(sword.gameObject, target.gameObject);
+		run("wait 0.02");
+		Assert.Equal(-60, target.hitPoints);
+		Assert.Equal(0, enemy(2).hitPoints);
+		Assert.Equal(4, count("Spark(Clone)"));
+		Assert.Equal(1, count("Explosion(Clone)"));
+		Assert.False(light || bullet);
+
+		target.hitPoints = 1000;
+		Engine.Meet((GameObject)Object.Instantiate(blast.gameObject), target.gameObject);
+		run("wait 0.1");
+		Assert.Equal(500, target.hitPoints);
+	}
+
+	[Fact]
+	public void WeaponsPassOverWhatTheyDoNotHit() {
+		play("wait 0.2");
+		GameObject player = find("Player"), terrain = find("Terrain"), bonus = find("Bonus1");
+		GameObject effect = (GameObject)Object.Instantiate(blast.gameObject);
+		ArrowController arrow = place<ArrowController>();
+		Engine.Meet(arrow.gameObject, player);
+		Assert.Null(arrow.transform.parent);
+		Engine.Meet(arrow.gameObject, terrain);
+		Assert.Equal(terrain.transform, arrow.transform.parent);
+		Assert.True(arrow.rigidbody.isKinematic);
+
+		BulletController bullet = place<BulletController>();
+		BulletLightController light = place<BulletLightController>();
+		foreach (GameObject shot in new[] { bullet.gameObject, light.gameObject }) {
+			Engine.Meet(shot, player);
+			Engine.Meet(shot, effect);
+		}
+		Engine.Meet(place<PlayerSwordController>().gameObject, bonus);
+		Engine.Meet(effect, player);
+		run("wait 0.1");
+		Assert.True(bullet && light && bonus);
+		Assert.Equal(1f, find<MSlider>("HPBar").value);
+		Assert.Equal(0, count("Spark(Clone)"));
+		Assert.Equal(1, count("Explosion(Clone)"));
+	}
+
+	[Fact]
+	public void MineRocketShotBonusAndCleaningZone() {
+		play("wait 0.2");
+		GameObject player = find("Player"), bonus = find("Bonus1");
+		EnemyController target = enemy();
+		MineController mine = find<MineController>("Mine");
+		Engine.Meet(mine.gameObject, player);
+		Engine.Meet(mine.gameObject, target.gameObject);
+		Engine.Meet(mine.gameObject, bonus);
+		Assert.Equal(0.9f, find<MSlider>("HPBar").value, 3);
+		Assert.Equal(90, target.hitPoints);
+		mine.damage(60);
+		run("wait 0.02");
+		Assert.True(mine && bonus);
+		mine.damage(40);
+		run("wait 0.02");
+		Assert.False(mine);
+		Assert.Equal(1, count("Explosion(Clone)"));
+
+		EnemyRocketController rocket = place<EnemyRocketController>(), shot = place<EnemyRocketController>();
+		rocket.impactDamage = 20;
+		Engine.Meet(rocket.gameObject, target.gameObject);
+		Assert.Equal(90, target.hitPoints);
+		Engine.Meet(rocket.gameObject, player);
+		foreach (GameObject hit in new[] { shot.gameObject, bonus }) {
+			Engine.Meet(place<BulletLightController>().gameObject, hit);
+		}
+		Engine.Meet(place<CleaningController>().gameObject, target.gameObject);
+		run("wait 0.02");
+		Assert.Equal(0.7f, find<MSlider>("HPBar").value, 3);
+		Assert.False(rocket || shot || bonus || target);
+		Assert.Equal(3, count("Explosion(Clone)"));
+		Assert.Equal("x 0", find<tk2dTextMesh>("Score").text);
+	}
+
+	[Fact]
+	public void AnimationEventsGoToTheProcessorWhichIsRequired() {
+		play();
+		Processor processor = new GameObject("Processor").AddComponent<Processor>();
+		new GameObject("Events").AddComponent<AnimationEventsController>().animationProcessor = processor.gameObject;
+		new GameObject("Orphan").AddComponent<AnimationEventsController>();
+		run("wait 0.02");
+		foreach (string e in new[] { "doAttack", "doReady", "doDie" }) {
+			find("Events").SendMessage(e);
+		}
+		Assert.Equal("ard", processor.calls);
+		Assert.Contains("InvalidOperationException: animation instance is not set.", output.ToString());
+	}
+}
