@@ -193,10 +193,6 @@ public static class Host {
 		if (value is UnityEngine.Object) {
 			return (UnityEngine.Object)value == null ? "null" : ((UnityEngine.Object)value).name;
 		}
-		if (value is Quaternion) {
-			Quaternion q = (Quaternion)value;
-			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2}, {3:F2})", q.x, q.y, q.z, q.w);
-		}
 		if (value is IEnumerable && !(value is string)) {
 			return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(format)) + "]";
 		}
