@@ -80,7 +80,7 @@ namespace UnityEngine
 		/// trigger stays, Update, OnGUI, then due Invokes, Destroys and a scene load.
 		/// </summary>
 		public static void Frame() {
-			foreach (GameObject o in objects.ToArray()) {
+			foreach (GameObject o in objects.Where(o => o.transform.parent == null).ToArray()) {
 				awake(o);
 			}
 			foreach (Behaviour b in behaviours()) {
