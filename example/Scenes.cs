@@ -63,10 +63,10 @@ public static class Scenes {
 		return bar;
 	}
 
-	static void camera(bool orthographic, float y = 0) {
+	static GameObject camera(bool orthographic, float y = 0) {
 		GameObject go = tagged("Main Camera", "MainCamera", null, 0, y, -10);
-		Camera camera = go.AddComponent<Camera>();
-		camera.orthographic = orthographic;
+		go.AddComponent<Camera>().orthographic = orthographic;
+		return go;
 	}
 
 	static void background() {
@@ -154,8 +154,7 @@ public static class Scenes {
 
 	static void Game() {
 		Game game = obj("Game").AddComponent<Game>();
-		camera(false, 5);
-		GameObject cameraObject = GameObject.Find("Main Camera");
+		GameObject cameraObject = camera(false, 5);
 
 		// The car: the player script first, as the weapons find a Damagable by the first script.
 		GameObject car = tagged("Player", "Player");
@@ -308,7 +307,6 @@ public static class Scenes {
 		choose.accelBtn = button("AccelBtn", dialog, -2, 0);
 		choose.slideBtn = button("SlideBtn", dialog, 2, 0);
 		sound("Ambience");
-		tagged("Terrain", "Terrain", null, 0, -1, 0);
 
 		// The developer's overlays, off as in the shipped scene unless GAME_DEBUG=1.
 		game.debugMode = engine.GUIenabled = System.Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
@@ -325,7 +323,7 @@ public static class Scenes {
 		game.starsBar = bar("StarsBar");
 		game.plusLabel = floatingLabel("PlusLabel");
 		game.minusLabel = floatingLabel("MinusLabel");
-		game.terrain = GameObject.Find("Terrain").AddComponent<Terrain>();
+		game.terrain = tagged("Terrain", "Terrain", null, 0, -1, 0).AddComponent<Terrain>();
 		game.levels = levels;
 	}
 }
