@@ -28,6 +28,7 @@ public static class Host {
 		case "click":
 		case "press":
 		case "release":
+			Engine.StartPending();
 			GameObject target = find(words);
 			if (target != null && !reachable(target)) {
 				Console.WriteLine(target.name + " cannot be touched");
@@ -73,6 +74,22 @@ public static class Host {
 			GameObject wheel = find(words[1]);
 			if (wheel != null) {
 				wheel.GetComponent<WheelCollider>().rpm = number(words[2]);
+				frame();
+			}
+			break;
+		case "ground":
+			GameObject grounded = find(words[1]);
+			if (grounded != null) {
+				WheelCollider collider = grounded.GetComponent<WheelCollider>();
+				collider.isGrounded = true;
+				collider.groundPoint = collider.transform.position - collider.transform.up * number(words[2]);
+				frame();
+			}
+			break;
+		case "event":
+			GameObject animated = find(words.Take(words.Length - 1).ToArray());
+			if (animated != null) {
+				animated.SendMessage(words[words.Length - 1]);
 				frame();
 			}
 			break;

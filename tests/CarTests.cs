@@ -117,14 +117,11 @@ public class CarTests : EngineTest {
 	[Fact]
 	public void AntiRollBarSpinsDropsMeshesAndPushesGroundedWheels() {
 		slide();
-		start("Game");
-		WheelCollider left = wheel("FrontLeft");
-		left.isGrounded = true;
-		left.groundPoint = left.transform.position + new Vector3(0, -0.5f, 0);
-		run("spin FrontLeft 120");
+		start("Game", "spin FrontLeft 120");
+		Assert.Equal(14.4f, Quaternion.Angle(find("FrontLeftMesh").transform.localRotation, Quaternion.identity), 1);
+		run("ground FrontLeft 0.5");
 		Assert.Equal(-0.1f, find("FrontLeftMesh").transform.localPosition.y, 3);
 		Assert.Equal(-0.2f, find("FrontRightMesh").transform.localPosition.y, 3);
-		Assert.Equal(14.4f, Quaternion.Angle(find("FrontLeftMesh").transform.localRotation, Quaternion.identity), 1);
 		Assert.Equal(0.4f, find("Player").rigidbody.velocity.y, 3);
 	}
 

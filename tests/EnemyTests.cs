@@ -84,7 +84,7 @@ public class EnemyTests : EngineTest {
 		Assert.Equal(2, state(walker));
 		Assert.True(near(walker.transform.position, player, 3) && near(walker.transform.forward, toPlayer, 0.01f));
 
-		walker.gameObject.SendMessage("damageTarget");
+		run("event Enemy(Clone) 2 damageTarget");
 		Assert.Equal(0.95f, find<MSlider>("HPBar").value, 3);
 		Assert.Equal("-5", find<tk2dTextMesh>("MinusLabel(Clone)").text);
 
@@ -95,8 +95,7 @@ public class EnemyTests : EngineTest {
 		Assert.Equal(walker.transform.position + Vector3.up, find("PlusLabel(Clone)").transform.position);
 		run("wait 0.02");
 		Assert.Equal(3, state(walker));
-		walker.gameObject.SendMessage("removeObject");
-		run("wait 0.02");
+		run("event Enemy(Clone) 2 removeObject");
 		Assert.False(walker);
 	}
 

@@ -115,14 +115,15 @@ public class LevelTests : EngineTest {
 
 	[Fact]
 	public void PauseByButtonOrBackKeyMutesAndStopsTheTimer() {
-		game("click PauseBtn", "wait 1");
+		game("key Escape");
 		Assert.Equal("Pause", text("PauseLabel"));
 		Assert.True(find<AudioSource>("Ambience").mute);
+		run("wait 1");
 		Assert.Equal("00:39.9", text("Timer"));
-		run("key Escape", "wait 1");
+		run("click PauseResumeBtn", "wait 1");
 		Assert.False(shown("PausePopup") || find<AudioSource>("Ambience").mute);
 		Assert.Equal("00:38.9", text("Timer"));
-		run("key Escape", "click PauseResumeBtn", "wait 1");
+		run("click PauseBtn", "key Escape", "wait 1");
 		Assert.False(shown("PausePopup") || find<AudioSource>("Ambience").mute);
 		Assert.Equal("00:37.9", text("Timer"));
 		run("click PauseBtn", "click PauseReplayBtn");

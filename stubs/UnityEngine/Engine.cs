@@ -77,18 +77,11 @@ namespace UnityEngine
 
 		/// <summary>
 		/// One frame: Awake and Start where due, a fixed step (not while time is stopped) with its
-		/// trigger stays, Update, OnGUI, then due Invokes, Destroys and a scene load.
+		/// trigger stays, Update, OnGUI, due Invokes and Destroys, Awake and Start for what they
+		/// made active, then a scene load.
 		/// </summary>
 		public static void Frame() {
-			foreach (GameObject o in objects.Where(o => o.transform.parent == null).ToArray()) {
-				awake(o);
-			}
-			foreach (Behaviour b in behaviours()) {
-				if (!b.started && b.enabled && alive(b)) {
-					b.started = true;
-					call(b, "Start");
-				}
-			}
+			StartPending();
 			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			if (Time.timeScale > 0) {
 				broadcast("FixedUpdate");
@@ -117,8 +110,25 @@ namespace UnityEngine
 					destroyNow(d.Item1);
 				}
 			}
+			StartPending();
 			if (pendingScene != null && !Application.isQuitting) {
 				Load(pendingScene);
+			}
+		}
+
+		/// <summary>
+		/// Awake and Start for the scripts that became active since: the engine starts a script
+		/// before the player can see or touch it.
+		/// </summary>
+		public static void StartPending() {
+			foreach (GameObject o in objects.Where(o => o.transform.parent == null).ToArray()) {
+				awake(o);
+			}
+			foreach (Behaviour b in behaviours()) {
+				if (!b.started && b.enabled && alive(b)) {
+					b.started = true;
+					call(b, "Start");
+				}
 			}
 		}
 
