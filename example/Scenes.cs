@@ -236,6 +236,24 @@ public static class Scenes {
 		mine.impactDamage = 10;
 		mine.explosion = explosion.GetComponent<ExplosionController>();
 
+		// The weapons and hazards, wired as their prefabs would be; they stay where they are placed.
+		ParticleSystem spark = Engine.MakePrefab(obj("BloodSpark").AddComponent<ParticleSystem>());
+		PlayerSwordController sword = tagged("Sword", "Untagged", car, 0, 0, 2).AddComponent<PlayerSwordController>();
+		sword.bloodSpark = spark;
+		sword.swordEdge = obj("SwordEdge", sword.gameObject, 0, 0, 1);
+		GameObject arrowShot = tagged("Arrow", "Untagged", null, -10, 0, -10);
+		arrowShot.AddComponent<Rigidbody>();
+		arrowShot.AddComponent<ArrowController>().bloodSpark = spark;
+		tagged("Bullet", "Untagged", null, -5, 0, -10).AddComponent<BulletController>().explosion = mine.explosion;
+		tagged("LightBullet", "Untagged", null, 0, 0, -10).AddComponent<BulletLightController>().bloodSpark = spark;
+		GameObject rocketShot = tagged("Rocket", "Untagged", null, 5, 0, -10);
+		rocketShot.AddComponent<Rigidbody>();
+		EnemyRocketController rocket = rocketShot.AddComponent<EnemyRocketController>();
+		rocket.impactDamage = 20;
+		rocket.explosion = mine.explosion;
+		tagged("CleaningZone", "Untagged", null, 0, -50, 0).AddComponent<CleaningController>();
+		obj("Model", car).AddComponent<AnimationEventsController>().animationProcessor = car;
+
 		DirectionArrowController arrow = obj("DirectionArrow", null, 0, 3, 0).AddComponent<DirectionArrowController>();
 		arrow.followObjcet = car;
 		arrow.targetObject = ai;
@@ -245,16 +263,25 @@ public static class Scenes {
 		uiWheel.movementJoystick = obj("Joystick").AddComponent<CNJoystick>();
 		uiWheel.wheelSpeed = 5;
 		player.uiWheel = uiWheel;
-		WheelControlAdapter controls = obj("WheelControls").AddComponent<WheelControlAdapter>();
-		controls.player = player;
-		controls.engine = engine;
-		controls.uiWheel = uiWheel;
-		controls.throttleButton = player.throttleButton = button("ThrottleBtn", null, 6, -3);
-		controls.breakButton = player.breakButton = button("BrakeBtn", null, 4, -3);
-		controls.reverseButton = player.reverseButton = button("ReverseBtn", null, 2, -3);
-		controls.GearUpButton = button("GearUpBtn", null, 6, -1);
-		controls.GearDownButton = button("GearDownBtn", null, 4, -1);
-		controls.GearBoxLabel = label("GearLabel", null, "1");
+		if (System.Environment.GetEnvironmentVariable("GAME_JOYSTICK") == "1") {
+			// The on-screen joystick drives and spins the car in place of the wheel and pedals.
+			JoystickControlAdapter drive = obj("JoystickControls").AddComponent<JoystickControlAdapter>();
+			drive.player = player;
+			drive.mainWheel = rearLeft;
+			drive.movementJoystick = uiWheel.movementJoystick;
+			car.AddComponent<PlayerSpinController>().joystick = uiWheel.movementJoystick;
+		} else {
+			WheelControlAdapter controls = obj("WheelControls").AddComponent<WheelControlAdapter>();
+			controls.player = player;
+			controls.engine = engine;
+			controls.uiWheel = uiWheel;
+			controls.throttleButton = player.throttleButton = button("ThrottleBtn", null, 6, -3);
+			controls.breakButton = player.breakButton = button("BrakeBtn", null, 4, -3);
+			controls.reverseButton = player.reverseButton = button("ReverseBtn", null, 2, -3);
+			controls.GearUpButton = button("GearUpBtn", null, 6, -1);
+			controls.GearDownButton = button("GearDownBtn", null, 4, -1);
+			controls.GearBoxLabel = label("GearLabel", null, "1");
+		}
 		VelocityMeter meter = obj("Speedometer").AddComponent<VelocityMeter>();
 		meter.meterArrow = sprite("Needle", meter.gameObject);
 		meter.maxAngle = 240;

@@ -128,14 +128,10 @@ public class CarTests : EngineTest {
 	[Fact]
 	public void JoystickDrivesBrakesReversesAndSpinsTheCar() {
 		slide();
+		System.Environment.SetEnvironmentVariable("GAME_JOYSTICK", "1");
 		start("Game");
+		System.Environment.SetEnvironmentVariable("GAME_JOYSTICK", null);
 		GameObject car = find("Player");
-		CNJoystick stick = find<CNJoystick>("Joystick");
-		JoystickControlAdapter drive = new GameObject("JoystickDrive").AddComponent<JoystickControlAdapter>();
-		drive.player = car.GetComponent<PlayerController>();
-		drive.mainWheel = wheel("RearLeft");
-		drive.movementJoystick = stick;
-		car.AddComponent<PlayerSpinController>().joystick = stick;
 		run("touch 400 240", "touch 450 190", "wait 0.06");
 		Assert.Equal(15, wheel("FrontLeft").steerAngle, 3);
 		Assert.Equal(0.5f * 300 * 0.6f * 2.5f / 2, wheel("RearLeft").motorTorque, 2);

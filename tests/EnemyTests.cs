@@ -26,17 +26,6 @@ public class EnemyTests : EngineTest {
 
 	static int state(EnemyController e) => e.GetComponent<Animator>().integers["animState"];
 
-	// A weapon wired as its prefab would be, with its blood spark or explosion.
-	T place<T>() where T : Component, new() {
-		GameObject go = new GameObject(typeof(T).Name);
-		go.AddComponent<Collider>();
-		go.AddComponent<Rigidbody>();
-		T weapon = go.AddComponent<T>();
-		typeof(T).GetField("bloodSpark")?.SetValue(weapon, Engine.MakePrefab(new GameObject("Spark").AddComponent<ParticleSystem>()));
-		typeof(T).GetField("explosion")?.SetValue(weapon, blast);
-		return weapon;
-	}
-
 	static bool near(Vector3 a, Vector3 b, float d) => Vector3.Distance(a, b) < d;
 
 	[Fact]
@@ -103,25 +92,23 @@ public class EnemyTests : EngineTest {
 	public void J19_WeaponsHitEnemies() {
 		play("wait 0.2");
 		EnemyController target = enemy();
-		ArrowController arrow = place<ArrowController>();
+		ArrowController arrow = find<ArrowController>("Arrow");
 		Engine.Meet(arrow.gameObject, target.gameObject);
 		Engine.Meet(arrow.gameObject, target.gameObject);
 		Assert.Equal(60, target.hitPoints);
-		Assert.Equal(2, count("Spark(Clone)"));
+		Assert.Equal(2, count("BloodSpark(Clone)"));
 		Assert.Equal(target.mainHips.transform, arrow.transform.parent);
 		Assert.True(arrow.rigidbody.isKinematic);
 
-		BulletLightController light = place<BulletLightController>();
+		BulletLightController light = find<BulletLightController>("LightBullet");
 		Engine.Meet(light.gameObject, target.gameObject);
-		BulletController bullet = place<BulletController>();
+		BulletController bullet = find<BulletController>("Bullet");
 		Engine.Meet(bullet.gameObject, enemy(2).gameObject);
-		PlayerSwordController sword = place<PlayerSwordController>();
-		sword.swordEdge = sword.gameObject;
-		Engine.Meet(sword.gameObject, target.gameObject);
+		Engine.Meet(find("Sword"), target.gameObject);
 		run("wait 0.02");
 		Assert.Equal(-60, target.hitPoints);
 		Assert.Equal(0, enemy(2).hitPoints);
-		Assert.Equal(4, count("Spark(Clone)"));
+		Assert.Equal(4, count("BloodSpark(Clone)"));
 		Assert.Equal(1, count("Explosion(Clone)"));
 		Assert.False(light || bullet);
 
@@ -136,25 +123,25 @@ public class EnemyTests : EngineTest {
 		play("wait 0.2");
 		GameObject player = find("Player"), terrain = find("Terrain"), bonus = find("Bonus1");
 		GameObject effect = (GameObject)Object.Instantiate(blast.gameObject);
-		ArrowController arrow = place<ArrowController>();
+		ArrowController arrow = find<ArrowController>("Arrow");
 		Engine.Meet(arrow.gameObject, player);
 		Assert.Null(arrow.transform.parent);
 		Engine.Meet(arrow.gameObject, terrain);
 		Assert.Equal(terrain.transform, arrow.transform.parent);
 		Assert.True(arrow.rigidbody.isKinematic);
 
-		BulletController bullet = place<BulletController>();
-		BulletLightController light = place<BulletLightController>();
+		BulletController bullet = find<BulletController>("Bullet");
+		BulletLightController light = find<BulletLightController>("LightBullet");
 		foreach (GameObject shot in new[] { bullet.gameObject, light.gameObject }) {
 			Engine.Meet(shot, player);
 			Engine.Meet(shot, effect);
 		}
-		Engine.Meet(place<PlayerSwordController>().gameObject, bonus);
+		Engine.Meet(find("Sword"), bonus);
 		Engine.Meet(effect, player);
 		run("wait 0.1");
 		Assert.True(bullet && light && bonus);
 		Assert.Equal(1f, find<MSlider>("HPBar").value);
-		Assert.Equal(0, count("Spark(Clone)"));
+		Assert.Equal(0, count("BloodSpark(Clone)"));
 		Assert.Equal(1, count("Explosion(Clone)"));
 	}
 
@@ -177,16 +164,11 @@ public class EnemyTests : EngineTest {
 		Assert.False(mine);
 		Assert.Equal(1, count("Explosion(Clone)"));
 
-		EnemyRocketController rocket = place<EnemyRocketController>(), shot = place<EnemyRocketController>();
-		rocket.impactDamage = 20;
-		Engine.Meet(rocket.gameObject, target.gameObject);
+		run("enter Rocket Enemy(Clone)");
 		Assert.Equal(90, target.hitPoints);
-		Engine.Meet(rocket.gameObject, player);
-		foreach (GameObject hit in new[] { shot.gameObject, bonus }) {
-			Engine.Meet(place<BulletLightController>().gameObject, hit);
-		}
-		Engine.Meet(place<CleaningController>().gameObject, target.gameObject);
-		run("wait 0.02");
+		EnemyRocketController rocket = find<EnemyRocketController>("Rocket"), shot = (EnemyRocketController)Object.Instantiate(rocket);
+		Engine.Meet((GameObject)Object.Instantiate(find("LightBullet")), shot.gameObject);
+		run("enter Rocket Player", "enter LightBullet Bonus1", "enter CleaningZone Enemy(Clone)");
 		Assert.Equal(0.7f, find<MSlider>("HPBar").value, 3);
 		Assert.False(rocket || shot || bonus || target);
 		Assert.Equal(3, count("Explosion(Clone)"));
@@ -196,13 +178,12 @@ public class EnemyTests : EngineTest {
 	[Fact]
 	public void AnimationEventsGoToTheProcessorWhichIsRequired() {
 		play();
+		AnimationEventsController events = find<AnimationEventsController>("Model");
+		Assert.Same(find<PlayerController>("Player"), events.animation);
 		Processor processor = new GameObject("Processor").AddComponent<Processor>();
-		new GameObject("Events").AddComponent<AnimationEventsController>().animationProcessor = processor.gameObject;
+		events.animation = processor;
 		new GameObject("Orphan").AddComponent<AnimationEventsController>();
-		run("wait 0.02");
-		foreach (string e in new[] { "doAttack", "doReady", "doDie" }) {
-			find("Events").SendMessage(e);
-		}
+		run("event Model doAttack", "event Model doReady", "event Model doDie");
 		Assert.Equal("ard", processor.calls);
 		Assert.Contains("InvalidOperationException: animation instance is not set.", output.ToString());
 	}
