@@ -17,9 +17,9 @@ public class AnimationEventsController : MonoBehaviour, AnimationProccedable
 		{
 			throw new InvalidOperationException("animation instance is not set.");
 		}
-		// If the fetched MonoBehaviour does not implement AnimationProccedable, animation is null
-		// and the forwarding calls throw.
-		animation = (animationProcessor.GetComponent<MonoBehaviour>()) as AnimationProccedable;
+		// Without an AnimationProccedable on the processor, animation is null and the forwarding
+		// calls throw.
+		animation = animationProcessor.GetComponent(typeof(AnimationProccedable)) as AnimationProccedable;
 	}
 	
 	// Update is called once per frame

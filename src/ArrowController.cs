@@ -32,7 +32,7 @@ public class ArrowController : MonoBehaviour {
 		}
 		
 		// Damagable object  hit
-		Damagable obj = (other.gameObject.GetComponent<MonoBehaviour>()) as Damagable;
+		Damagable obj = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 		if (obj != null) 
 		{
 			obj.damage(40);
@@ -47,13 +47,13 @@ public class ArrowController : MonoBehaviour {
 		            gameObject.transform.position, gameObject.transform.rotation * Quaternion.Euler(180, 0, 0));
 		        p1.Play();
 		        p2.Play();
-		        Destroy(p1, 2);
-		        Destroy(p2, 2);
+		        Destroy(p1.gameObject, 2);
+		        Destroy(p2.gameObject, 2);
 		    }
 		}
 		
 		// Enemy controller processing arrow object separately
-		EnemyController controller = (other.gameObject.GetComponent<MonoBehaviour>()) as EnemyController;
+		EnemyController controller = other.gameObject.GetComponent<EnemyController>();
 		if (controller != null)
 		{
 			controller.addNestedObject(gameObject);

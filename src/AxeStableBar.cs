@@ -67,13 +67,25 @@ public class AxeStableBar : MonoBehaviour {
         // spin.
         if (steerObject == null)
         {
-            wheelLeftObject.transform.localRotation = Quaternion.Euler(rotationLeft, wheelLeft.steerAngle, 0);
-            wheelRightObject.transform.localRotation = Quaternion.Euler(rotationRight, wheelRight.steerAngle, 0);
+            if (wheelLeftObject != null)
+            {
+                wheelLeftObject.transform.localRotation = Quaternion.Euler(rotationLeft, wheelLeft.steerAngle, 0);
+            }
+            if (wheelRightObject != null)
+            {
+                wheelRightObject.transform.localRotation = Quaternion.Euler(rotationRight, wheelRight.steerAngle, 0);
+            }
         }
         else
         {
-            wheelLeftObject.transform.localRotation = Quaternion.Euler(rotationLeft, 0, 0);
-            wheelRightObject.transform.localRotation = Quaternion.Euler(rotationRight, 0, 0);
+            if (wheelLeftObject != null)
+            {
+                wheelLeftObject.transform.localRotation = Quaternion.Euler(rotationLeft, 0, 0);
+            }
+            if (wheelRightObject != null)
+            {
+                wheelRightObject.transform.localRotation = Quaternion.Euler(rotationRight, 0, 0);
+            }
             steerObject.transform.localRotation = initSteerQuat * Quaternion.Euler(0, 0, wheelLeft.steerAngle);
         }
 

@@ -41,7 +41,7 @@ public class BulletController : MonoBehaviour {
         Destroy(expl, expl.particleSystem.duration);
 
 		// find out, does the collided object has a sense of Damatable 
-		Damagable obj = (other.gameObject.GetComponent<MonoBehaviour>()) as Damagable;
+		Damagable obj = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 		
 		// if so, colliding with the bullet means end of existance for the object
 		if (obj != null) 

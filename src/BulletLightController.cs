@@ -30,7 +30,7 @@ public class BulletLightController : MonoBehaviour {
 		}
 		
 		// find out, does the collided object has a sense of Damatable 
-		Damagable obj = (other.gameObject.GetComponent<MonoBehaviour>()) as Damagable;
+		Damagable obj = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 		
 		// if so, colliding with the bullet means end of existance for the object
 		if (obj != null) 
@@ -40,12 +40,12 @@ public class BulletLightController : MonoBehaviour {
 			obj.damage(40);
 		}
 		
-        // bloodSpark must be assigned; the copy uses the prefab's stored position and rotation and
-        // is destroyed after 2 seconds.
+        // bloodSpark must be assigned; the copy plays where the bullet hit, in the prefab's stored
+        // rotation, and is destroyed after 2 seconds.
         ParticleSystem p = (ParticleSystem) Instantiate(bloodSpark,
-            bloodSpark.transform.position, bloodSpark.transform.rotation);
+            gameObject.transform.position, bloodSpark.transform.rotation);
         p.Play();
-        Destroy(p, 2);
+        Destroy(p.gameObject, 2);
         Destroy(gameObject); 
     }
 }

@@ -63,7 +63,7 @@ public class CameraController : MonoBehaviour {
 	 * */
 	Vector3 trackerPosition(Vector3 trackingObject, float distance, float angleV, float angleH)
 	{
-		Vector3 up = direction;
+		Vector3 up = Quaternion.Euler(0, angleH, 0) * direction;
 		// Height ratio is atan of verticAngle in radians, with 3.14 for pi; e.g. 45 gives about
 		// 0.67 before normalizing.
 		up.y = Mathf.Atan(3.14f*angleV/180);

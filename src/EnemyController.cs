@@ -37,9 +37,7 @@ public class EnemyController : MonoBehaviour, Damagable {
 
 	public void activateEnemy(){
 
-		// The target must carry a Damagable as its first MonoBehaviour, otherwise this resolves to
-		// null.
-		targetDamagable = target.GetComponent<MonoBehaviour> () as Damagable;
+		targetDamagable = target.GetComponent (typeof(Damagable)) as Damagable;
 
 		isAlive = true;
 		walk ();

@@ -40,6 +40,7 @@ public class EnemyRocketController : MonoBehaviour, Damagable {
 
 	public void activate(Vector3 direction){
 		this.isActivated = true;
+		this.direction = direction;
 		gameObject.rigidbody.velocity = direction * speed;
 	}
 
@@ -48,7 +49,7 @@ public class EnemyRocketController : MonoBehaviour, Damagable {
 		if (!"Player".Equals(other.gameObject.tag)) {
 				return;
 		}
-		Damagable monoDamagable = other.gameObject.GetComponent<MonoBehaviour>() as Damagable;
+		Damagable monoDamagable = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 		if(monoDamagable != null){
 			monoDamagable.damage(impactDamage);
 		}

@@ -16,7 +16,7 @@ public class ExplosionController : MonoBehaviour {
 	void OnTriggerStay(Collider other){
 		Debug.Log ("explosion collided");
 		if (other.gameObject.tag.Equals ("Enemy")) {
-			Damagable monoDamagable = other.gameObject.GetComponent<MonoBehaviour>() as Damagable;
+			Damagable monoDamagable = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 			if (monoDamagable != null) {
 				monoDamagable.damage(100);
 			}

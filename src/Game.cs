@@ -140,7 +140,7 @@ public class Game : MScene {
 		label.text = "+" + score;
 		label.rigidbody.velocity = Vector3.up*2;
 		
-		Destroy(label, 4);
+		Destroy(label.gameObject, 4);
 		
 		addScore(score);
 		
@@ -449,7 +449,7 @@ public class Game : MScene {
 		label.text = text;
 		label.rigidbody.velocity = Vector3.up*2;
 		
-		Destroy(label, 4);
+		Destroy(label.gameObject, 4);
 	}
 	
 	public void inGameLabel(Vector3 position, string text){

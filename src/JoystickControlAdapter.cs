@@ -22,8 +22,9 @@ public class JoystickControlAdapter : MonoBehaviour {
 	void FixedUpdate(){
 		player.SetWheelMove (currDir.x);
 		
-		// Stick direction matching the current roll brakes instead of accelerating. Otherwise it
-		// applies throttle with the brakes off.
+		// rpm is negative while rolling forward (the engine negates its torque), so a stick of the
+		// same sign as rpm opposes the roll and brakes. Otherwise it applies throttle with the
+		// brakes off.
 		if ((mainWheel.rpm < 0 && currDir.y < 0) || (mainWheel.rpm > 0 && currDir.y > 0)) {
 			player.SetBreak (Mathf.Abs (currDir.y));
 		} else {

@@ -23,7 +23,7 @@ public class MineController : MonoBehaviour, Damagable {
 		if (!"Player".Equals(other.gameObject.tag) && !"Enemy".Equals(other.gameObject.tag)) {
 			return;
 		}
-		Damagable monoDamagable = other.gameObject.GetComponent<MonoBehaviour>() as Damagable;
+		Damagable monoDamagable = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 			if(monoDamagable != null){
 				monoDamagable.damage(impactDamage);
 			}

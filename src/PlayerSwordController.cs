@@ -20,7 +20,7 @@ public class PlayerSwordController : MonoBehaviour {
 		if (other == null || other.gameObject == null || !"Enemy".Equals(other.gameObject.tag)) {
 						return;
 				}
-		Damagable monoDamagable = other.gameObject.GetComponent<MonoBehaviour>() as Damagable;
+		Damagable monoDamagable = other.gameObject.GetComponent(typeof(Damagable)) as Damagable;
 		if(monoDamagable != null ){
 			// Fixed damage of 80 per entry, so a 100 HP enemy needs two hits.
 			monoDamagable.damage(80);
@@ -28,8 +28,7 @@ public class PlayerSwordController : MonoBehaviour {
 			if(bloodSpark != null){
 				ParticleSystem sparkObject = Instantiate(bloodSpark, swordEdge.transform.position, gameObject.transform.rotation) as ParticleSystem;
 				sparkObject.Play();
-				// Destroys the spark component after 2 seconds, not its GameObject.
-				Destroy(sparkObject, 2f);
+				Destroy(sparkObject.gameObject, 2f);
 			}
 		}
 	}

@@ -112,6 +112,11 @@ public class CarTests : EngineTest {
 		Assert.Contains("Gear ratio = 3", shown);
 		Assert.Contains("Gear = 1", shown);
 		Assert.Contains("Torque = 0", shown);
+
+		find<CameraController>("Main Camera").horizAngle = 90;
+		run("wait 0.02");
+		Assert.Equal(10, Vector3.Distance(cam.position, car.position), 2);
+		Assert.True(cam.position.z > 3);
 	}
 
 	[Fact]
@@ -123,6 +128,9 @@ public class CarTests : EngineTest {
 		Assert.Equal(-0.1f, find("FrontLeftMesh").transform.localPosition.y, 3);
 		Assert.Equal(-0.2f, find("FrontRightMesh").transform.localPosition.y, 3);
 		Assert.Equal(0.4f, find("Player").rigidbody.velocity.y, 3);
+		find("Player").GetComponent<AxeStableBar>().wheelRightObject = null;
+		run("wait 0.02");
+		Assert.True(find("Player").rigidbody.velocity.y > 0.6f);
 	}
 
 	[Fact]

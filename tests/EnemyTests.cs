@@ -156,6 +156,12 @@ public class EnemyTests : EngineTest {
 		Engine.Meet(mine.gameObject, bonus);
 		Assert.Equal(0.9f, find<MSlider>("HPBar").value, 3);
 		Assert.Equal(90, target.hitPoints);
+		GameObject guarded = new GameObject("Guarded");
+		guarded.tag = "Enemy";
+		guarded.AddComponent<WeaponManager>();
+		MineController behind = guarded.AddComponent<MineController>();
+		Engine.Meet(mine.gameObject, guarded);
+		Assert.Equal(90, behind.hp);
 		mine.damage(60);
 		run("wait 0.02");
 		Assert.True(mine && bonus);
@@ -164,6 +170,11 @@ public class EnemyTests : EngineTest {
 		Assert.False(mine);
 		Assert.Equal(1, count("Explosion(Clone)"));
 
+		EnemyRocketController flying = (EnemyRocketController)Object.Instantiate(find<EnemyRocketController>("Rocket"));
+		flying.speed = 10;
+		flying.activate(Vector3.forward);
+		run("wait 0.1");
+		Assert.True(flying.rigidbody.velocity.z > 10.5f);
 		run("enter Rocket Enemy(Clone)");
 		Assert.Equal(90, target.hitPoints);
 		EnemyRocketController rocket = find<EnemyRocketController>("Rocket"), shot = (EnemyRocketController)Object.Instantiate(rocket);

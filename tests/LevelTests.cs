@@ -49,7 +49,7 @@ public class LevelTests : EngineTest {
 		Assert.True(GameObject.Find("Bonus2") == null);
 		Assert.Equal(1, find<MSlider>("StarsBar").value, 3);
 		run("wait 4");
-		Assert.True(find<tk2dTextMesh>("PlusLabel(Clone)") == null);
+		Assert.True(GameObject.Find("PlusLabel(Clone)") == null);
 		run("wait 26");
 		Assert.Equal(0.66f, find<MSlider>("StarsBar").value, 2);
 	}
@@ -106,9 +106,11 @@ public class LevelTests : EngineTest {
 		game("enter Mine Player");
 		Assert.Equal("-10", text("MinusLabel(Clone)"));
 		Assert.Equal(0.9f, find<MSlider>("HPBar").value, 3);
+		run("wait 4");
+		Assert.DoesNotContain(Engine.sceneObjects, o => o.name == "MinusLabel(Clone)");
 		find<MineController>("Mine").impactDamage = 90;
 		run("enter LoseZone Player", "enter Mine Player", "enter Mine Player");
-		Assert.Single(Engine.sceneObjects, o => o.name == "MinusLabel(Clone)");
+		Assert.DoesNotContain(Engine.sceneObjects, o => o.name == "MinusLabel(Clone)");
 		Assert.Equal(0.9f, find<MSlider>("HPBar").value, 3);
 		Assert.Equal(0, find<PlayerController>("Player").getHP());
 	}
