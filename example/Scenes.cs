@@ -156,7 +156,7 @@ public static class Scenes {
 		Game game = obj("Game").AddComponent<Game>();
 		GameObject cameraObject = camera(false, 5);
 
-		// The car: the player script first, as the weapons find a Damagable by the first script.
+		// The car: the player script, a Damagable that the weapons and hazards hit.
 		GameObject car = tagged("Player", "Player");
 		PlayerController player = car.AddComponent<PlayerController>();
 		Rigidbody body = car.AddComponent<Rigidbody>();
