@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		/// <summary>Takes an object and its children out of the scene: it then only serves Instantiate.</summary>
 		public static T MakePrefab<T>(T obj) where T : Object {
-			GameObject go = obj is Component ? (obj as Component).gameObject : obj as GameObject;
+			GameObject go = Object.gameObjectOf(obj);
 			foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) {
 				t.gameObject.isPrefab = true;
 				objects.Remove(t.gameObject);

@@ -32,8 +32,13 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
+		/// <summary>The object itself, or the one a component sits on.</summary>
+		internal static GameObject gameObjectOf(Object obj) {
+			return obj is Component ? ((Component)obj).gameObject : (GameObject)obj;
+		}
+
 		public static Object Instantiate(Object original) {
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
+			GameObject source = gameObjectOf(original);
 			return Instantiate(original, source.transform.position, source.transform.rotation);
 		}
 
@@ -42,7 +47,7 @@ namespace UnityEngine
 		/// inside the copy point into the copy.
 		/// </summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
+			GameObject source = gameObjectOf(original);
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = copyObject(source, null, map);
 			copy.name = source.name + "(Clone)";
@@ -120,7 +125,7 @@ namespace UnityEngine
 		}
 
 		public static void DontDestroyOnLoad(Object obj) {
-			GameObject go = obj is Component ? ((Component)obj).gameObject : (GameObject)obj;
+			GameObject go = gameObjectOf(obj);
 			go.transform.root.gameObject.kept = true;
 		}
 	}
