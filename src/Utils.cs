@@ -22,9 +22,8 @@ public class Utils {
 	/// Turns about the vertical axis only, by fraction t of the way; t = 1 faces the point at once.
 	/// </summary>
 	public static void turnAToB(Transform a, Vector3 target, float t) {
-		Vector3 direction = target - a.position;
-		direction.y = 0;
-		a.rotation = Quaternion.Slerp(a.rotation, Quaternion.LookRotation(direction), t);
+		target.y = a.position.y;
+		turnAToB3D(a, target, t);
 	}
 
 	public static void turnAToB3D(Transform a, Vector3 target, float t) {
