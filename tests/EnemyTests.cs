@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +19,7 @@ public class EnemyTests : EngineTest {
 		blast = find<MineController>("Mine").explosion;
 	}
 
-	static int count(string name) => Engine.sceneObjects.Count(o => o.name == name);
+	static int count(string name) => named(name).Length;
 
 	static EnemyController enemy(int n = 1) => find("Enemy(Clone)", n).GetComponent<EnemyController>();
 

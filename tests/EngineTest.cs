@@ -39,8 +39,12 @@ public abstract class EngineTest : IDisposable {
 		}
 	}
 
+	protected static GameObject[] named(string name) {
+		return Engine.sceneObjects.Where(o => o.name == name).ToArray();
+	}
+
 	protected static GameObject find(string name, int n = 1) {
-		return Engine.sceneObjects.Where(o => o.name == name).ElementAt(n - 1);
+		return named(name)[n - 1];
 	}
 
 	protected static T find<T>(string name) {

@@ -4,10 +4,6 @@ using Xunit;
 
 public class MenuTests : EngineTest {
 
-	static GameObject[] named(string name) {
-		return Engine.sceneObjects.Where(o => o.name == name).ToArray();
-	}
-
 	[Fact]
 	public void MenuPlaysSettingsAndQuitsWithOneMusic() {
 		start("Menu");
