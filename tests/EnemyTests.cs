@@ -28,7 +28,7 @@ public class EnemyTests : EngineTest {
 	static bool near(Vector3 a, Vector3 b, float d) => Vector3.Distance(a, b) < d;
 
 	[Fact]
-	public void J17_WavesSpawnOnThePlanesGrowAndStopWhenTheLevelEnds() {
+	public void WavesSpawnOnThePlanesGrowAndStopWhenTheLevelEnds() {
 		play("wait 0.2");
 		Assert.Equal(2, count("Enemy(Clone)"));
 		Vector3 p = enemy().transform.position;
@@ -58,7 +58,7 @@ public class EnemyTests : EngineTest {
 	}
 
 	[Fact]
-	public void J18_EnemyWalksAtThePlayerAttacksHitsDiesOnceAndIsRemoved() {
+	public void EnemyWalksAtThePlayerAttacksHitsDiesOnceAndIsRemoved() {
 		play("wait 0.2", "enter Enemy(Clone) Player");
 		EnemyController walker = enemy(2), toucher = enemy();
 		Vector3 stopped = toucher.transform.position;
@@ -88,7 +88,7 @@ public class EnemyTests : EngineTest {
 	}
 
 	[Fact]
-	public void J19_WeaponsHitEnemies() {
+	public void WeaponsHitEnemies() {
 		play("wait 0.2");
 		EnemyController target = enemy();
 		ArrowController arrow = find<ArrowController>("Arrow");
