@@ -12,7 +12,6 @@ public class ArrowController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 position = gameObject.transform.position;
 	}
 	
 	void OnTriggerEnter(Collider other)

@@ -89,7 +89,7 @@ public class EngineController : MonoBehaviour {
 				 * engineTorqueCurve.Evaluate(currentRpmValue) 
 				 * torqueCoef
 				 * (reverse ? -1f*reverseGearRatio : 1f * gearBox.keys[currentGear].value)
-				 * (1f / (float)throttleWheels.Length);
+				 * (1f / throttleWheels.Length);
 
 		foreach(WheelCollider wheel in throttleWheels){
 			wheel.motorTorque = -torque;

@@ -359,11 +359,11 @@ public class Game : MScene {
 
 	private float getStarsCount(){
 
-		float minutesLeft    = Utils.dateTimeToSeconds(timeLeft);
+		float secondsLeft    = Utils.dateTimeToSeconds(timeLeft);
 
 		// Up to 8 stars scale with remaining time, capped at 3, minus one per finished enemy; e.g.
 		// half the time left gives min(3, 4) = 3. The result can be negative.
-		return Mathf.Min(3, 8 * minutesLeft / timeToFinish) - finishedEneimes.Count;
+		return Mathf.Min(3, 8 * secondsLeft / timeToFinish) - finishedEneimes.Count;
 	}
 	
 	private int getRequreidScore(){

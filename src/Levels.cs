@@ -98,7 +98,7 @@ public class Levels : MScene {
 			for(int j = 0; j < cols; j++){
 				
 				// Relies on btns holding exactly raws * cols entries from showBtns.
-				GameObject obj = (GameObject)btns[i*cols+j];
+				GameObject obj = btns[i*cols+j];
 				MButton mButton = obj.GetComponent(typeof(MButton)) as MButton;
 				
 				mButton.x = MApplication.instance.worldViewArea.x + btnWidth	* (j + 0.5f);
