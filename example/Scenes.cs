@@ -328,8 +328,7 @@ public static class Scenes {
 			finish.starsFill[i] = sprite("FinishStarFill" + (i + 1), finish.gameObject);
 			finish.starsFill[i].SetActive(false);
 		}
-		GameObject dialog = obj("ControlsDialog");
-		dialog.SetActive(false);
+		GameObject dialog = popup("ControlsDialog");
 		ChooseControlsManager choose = dialog.AddComponent<ChooseControlsManager>();
 		choose.accelBtn = button("AccelBtn", dialog, -2, 0);
 		choose.slideBtn = button("SlideBtn", dialog, 2, 0);
